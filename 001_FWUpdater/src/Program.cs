@@ -43,7 +43,7 @@ namespace FWUpdater
             cFlag = false;
             uFlag = false;
             // u_result starts at -1, so the window reports failure unless update() runs the
-            // utility to completion and sets it to 0.
+            // utility to completion and it exits with 0.
             u_result = -1;
 
             pWindow = new ProgramWindow();
@@ -126,9 +126,8 @@ namespace FWUpdater
 
                     // Waits here for the process to exit.
                     m_Process.WaitForExit();
-                    // The utility's exit code is not read; reaching this line after the process
-                    // exits sets u_result to 0.
-                    u_result = 0;
+                    // The utility's exit code is the result; 0 means the flash succeeded.
+                    u_result = m_Process.ExitCode;
                     uFlag = true;
 
                 }
