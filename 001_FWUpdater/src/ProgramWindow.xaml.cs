@@ -213,6 +213,8 @@ namespace FWUpdater
         private void BtnStart_Click(object sender, RoutedEventArgs e)
         {
 
+            // Hidden at once so a second click cannot start the worker or the thread again.
+            BtnStart.Visibility = Visibility.Hidden;
             UpdateProgress.Value = 0;
             worker.RunWorkerAsync();
             // As a background thread, it does not keep the process alive after the window closes.
