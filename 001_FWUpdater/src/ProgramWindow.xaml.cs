@@ -253,8 +253,10 @@ namespace FWUpdater
             {
                 System.Diagnostics.ProcessStartInfo procStartInfo = new System.Diagnostics.ProcessStartInfo();
                 procStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                procStartInfo.FileName = "shutdown";
                 // /r /t 0 restarts immediately with no countdown.
-                System.Diagnostics.Process.Start("shutdown", "/r /t 0");
+                procStartInfo.Arguments = "/r /t 0";
+                System.Diagnostics.Process.Start(procStartInfo);
             }
 
             catch (Exception err)
