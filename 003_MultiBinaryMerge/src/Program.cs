@@ -86,6 +86,7 @@ namespace MultiBinaryMerge
 
             var writer = new BinaryWriter(File.Create(OutputFile, (int)FileLen, FileOptions.None));
             writer.Write(buffer);
+            writer.Close();
 
             Console.WriteLine("Binary File {0} Generate Success!", OutputFile);
         }
