@@ -50,7 +50,7 @@ namespace MultiBinaryMerge
             UInt32 FileSum = Convert.ToUInt32(args[0], 10);
             // Size is given in KB, so 64 becomes 65536 bytes.
             UInt32 FileLen = Convert.ToUInt32(args[1], 10) * 1024;
-            Byte FullByte = Convert.ToByte(args[2], 16);
+            Byte FillByte = Convert.ToByte(args[2], 16);
             string OutputFile = args[3];
 
             byte[] buffer = new Byte[FileLen];
@@ -58,7 +58,7 @@ namespace MultiBinaryMerge
             // The pad byte is written first so every byte no input covers keeps it.
             for (int o = 0; o < buffer.Length; o++)
             {
-                buffer[o] = FullByte;
+                buffer[o] = FillByte;
             }
 
             BinFile[] mergefile = new BinFile[FileSum];
